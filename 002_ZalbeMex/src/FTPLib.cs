@@ -171,7 +171,7 @@ namespace ZalbeMex
 
                                 // Closing the request stream is what finishes the upload. When an
                                 // exception skips this line, the request is never completed and
-                                // both streams stay open.
+                                // the request stream stays open; the finally closes the local file.
                                 RequestStream.Close();
 
                                 FileStream.Close();
@@ -185,6 +185,7 @@ namespace ZalbeMex
                         }
                         finally
                         {
+                                if (FileStream != null) FileStream.Close();
                         }
                 }
 
@@ -205,13 +206,11 @@ namespace ZalbeMex
 
 
                                 FtpReq = (FtpWebRequest) FtpWebRequest.Create(FtpServer);
-                                
+                                if (IsSecure) FtpReq.EnableSsl = true;
                                 FtpReq.Method = WebRequestMethods.Ftp.ListDirectory;
                                 FtpReq.Credentials = new System.Net.NetworkCredential(FtpUser, FtpPwd);
 
                                 // Success only means the server accepted a directory listing.
-                                // EnableSSl is not applied here, so this test always runs over
-                                // plain FTP, even when the transfers themselves use SSL.
                                 FtpWebResponse response = (FtpWebResponse)FtpReq.GetResponse();
 
                                 ResponseStream = (Stream)response.GetResponseStream();
@@ -249,7 +248,7 @@ namespace ZalbeMex
                                 str = "";
 
                                 str = sr.ReadToEnd().ToString();
-
+                                sr.Close(); wr.Close();
 
                                 w = null; wr = null;
 
@@ -286,7 +285,7 @@ namespace ZalbeMex
                                 }
                                 FtpReq = (FtpWebRequest)FtpWebRequest.Create(FtpServer);
                                 // ListDirectory returns bare names, not detailed listings.
-                                // EnableSSl is not applied here.
+                                if (IsSecure) FtpReq.EnableSsl = true;
                                 FtpReq.Method = WebRequestMethods.Ftp.ListDirectory;
 
                                 FtpReq.Credentials = new System.Net.NetworkCredential(FtpUser, FtpPwd);
@@ -340,6 +339,7 @@ namespace ZalbeMex
 
                                 // The double slash is sent on to the server as part of the path.
                                 FtpReq = (FtpWebRequest)FtpWebRequest.Create(FtpServer + "//" + subFolderName);
+                                if (IsSecure) FtpReq.EnableSsl = true;
                                 FtpReq.Method = WebRequestMethods.Ftp.ListDirectory;
 
                                 FtpReq.Credentials = new System.Net.NetworkCredential(FtpUser, FtpPwd);
@@ -416,6 +416,8 @@ namespace ZalbeMex
                         }
                         finally
                         {
+                                // Closing the reader closes the response stream, which ends the response.
+                                if (StreamReader != null) StreamReader.Close();
                         }
                 }
 
@@ -468,13 +470,15 @@ namespace ZalbeMex
                 /// <param name="OutputFullName">local path and file name</param>
                 public void AsyncDownloadFile(string InputFile, string OutputFullName)
                 {
+                        FileStream OutStrem = null;
+                        FtpWebResponse FTPResponse = null;
                         try
                         {
 
                                 // The local file is created or truncated before any connection is
                                 // made. If the connection then fails, an empty or partial file is
-                                // left behind, and this stream is never closed on that path.
-                                FileStream OutStrem = new FileStream(OutputFullName, FileMode.Create);
+                                // left behind; the catch closes it.
+                                OutStrem = new FileStream(OutputFullName, FileMode.Create);
                                 //ftp://<HOST>:<PORT>
                                 //host e.g. ftp://ftp.microsoft.com
                                 if (FtpServer.ToUpper().IndexOf("FTP://") < 0)
@@ -488,7 +492,7 @@ namespace ZalbeMex
 
                                 FtpReq.Credentials = new NetworkCredential(FtpUser, FtpPwd);
 
-                                FtpWebResponse FTPResponse = (FtpWebResponse)FtpReq.GetResponse();
+                                FTPResponse = (FtpWebResponse)FtpReq.GetResponse();
                                 Stream FTPStream = FTPResponse.GetResponseStream();
                                 int bufferSize = 2048;
                                 int readCount;
@@ -499,10 +503,8 @@ namespace ZalbeMex
                                 // download is still open. If that request fails, GetFileSize
                                 // returns 0, so handlers must accept a size of zero.
                                 Int64 fsize = GetFileSize(InputFile);
-                                // The events are raised without a null check. With no subscriber,
-                                // the NullReferenceException is caught and FileDownloaded(false)
-                                // is raised, which throws again from inside the catch.
-                                FileSizeReceived(this, new EventArgs(), fsize);
+                                // An event with no subscriber is skipped.
+                                FileSizeReceived?.Invoke(this, new EventArgs(), fsize);
                                 bytesReceived = readCount;
                                 // Each chunk's length is passed to BytesTransmitted, not the
                                 // running total, so subscribers must add the values up themselves.
@@ -510,7 +512,7 @@ namespace ZalbeMex
                                 // reported.
                                 while (readCount > 0)
                                 {
-                                        BytesTransmitted(this, new EventArgs(), readCount);
+                                        BytesTransmitted?.Invoke(this, new EventArgs(), readCount);
                                         OutStrem.Write(buffer, 0, readCount);
                                         readCount = FTPStream.Read(buffer, 0, bufferSize);
                                         bytesReceived += readCount;
@@ -520,11 +522,13 @@ namespace ZalbeMex
                                 FTPStream.Close();
                                 OutStrem.Close();
                                 FTPResponse.Close();
-                                FileDownloaded(this, new EventArgs(), true);
+                                FileDownloaded?.Invoke(this, new EventArgs(), true);
                         }
                         catch 
                         {
-                                FileDownloaded(this, new EventArgs(), false);
+                                if (OutStrem != null) OutStrem.Close();
+                                if (FTPResponse != null) FTPResponse.Close();
+                                FileDownloaded?.Invoke(this, new EventArgs(), false);
                         }
                 }
 
@@ -606,7 +610,8 @@ namespace ZalbeMex
                         }
                         catch (Exception ex)
                         {
-                                throw;
+                                // A log that cannot be written is dropped, so that UploadFile and
+                                // GetFTPFileContent still return their failure results.
                         }
                         finally
                         {

@@ -30,6 +30,7 @@ namespace ZalbeMex.Tests
                 {
                         Assert.True(servers.NewFtpLib().TestFTPConnection());
                         Assert.False(servers.NewFtpLib("wrong").TestFTPConnection());
+                        Assert.True(servers.NewTlsFtpLib().TestFTPConnection());
                 }
 
                 [Fact]
@@ -41,6 +42,7 @@ namespace ZalbeMex.Tests
                         Assert.True(servers.NewFtpLib().UploadFile(local));
 
                         Assert.Equal("uploaded line\r\nsecond line", File.ReadAllText(Path.Combine(servers.FtpFolder, Path.GetFileName(local))));
+                        Assert.False(servers.NewFtpLib("wrong").UploadFile(local));
                 }
 
                 [Fact]
@@ -54,6 +56,8 @@ namespace ZalbeMex.Tests
                         Assert.Contains("listed.txt", ftp.GetFTPDirectoryDetails());
                         Assert.Contains("sub", ftp.GetFTPDirectoryDetails());
                         Assert.Contains("inner.txt", ftp.GetFTPDirectoryDetails("sub").Select(Path.GetFileName));
+                        Assert.Contains("listed.txt", servers.NewTlsFtpLib().GetFTPDirectoryDetails());
+                        Assert.Contains("inner.txt", servers.NewTlsFtpLib().GetFTPDirectoryDetails("sub").Select(Path.GetFileName));
                 }
 
                 [Fact]
@@ -69,6 +73,8 @@ namespace ZalbeMex.Tests
 
                         Assert.Equal("remote text", ftp.GetFTPFileContent(OnServer("read.txt", "remote text")));
                         Assert.Equal("", ftp.ErrorMessage);
+                        Assert.Equal("", ftp.GetFTPFileContent("missing.txt"));
+                        Assert.NotEqual("", ftp.ErrorMessage);
                 }
 
                 [Fact]
@@ -99,6 +105,10 @@ namespace ZalbeMex.Tests
                         Assert.Equal(5000, size);
                         Assert.Equal(5000, transmitted);
                         Assert.Equal(content, File.ReadAllText(local));
+
+                        // With no subscribers the download still runs.
+                        servers.NewFtpLib().AsyncDownloadFile("events.txt", LocalPath("unheard.txt"));
+                        Assert.Equal(content, File.ReadAllText(LocalPath("unheard.txt")));
                 }
 
                 [Fact]

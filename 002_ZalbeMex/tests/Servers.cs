@@ -10,6 +10,7 @@ namespace ZalbeMex.Tests
         /// <summary>
         /// Starts a local FTP server (ftpserver.py) and an HTTP server, each on 127.0.0.1 over its
         /// own temporary folder, beside a folder for local files, and stops them when the tests are done.
+        /// A second FTP server over the same folder requires TLS.
         /// </summary>
         public class Servers : IDisposable
         {
@@ -21,19 +22,31 @@ namespace ZalbeMex.Tests
                 public readonly string LocalFolder = NewFolder();
                 public readonly int FtpPort = FreePort();
                 public readonly int HttpPort = FreePort();
-                readonly Process ftpServer, httpServer;
+                public readonly int TlsPort = FreePort();
+                readonly Process ftpServer, httpServer, tlsServer;
 
                 public Servers()
                 {
                         string script = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ftpserver.py");
                         ftpServer = StartPython($"\"{script}\" {FtpPort} \"{FtpFolder}\" {User} {Password}", FtpPort);
                         httpServer = StartPython($"-m http.server {HttpPort} --bind 127.0.0.1 --directory \"{HttpFolder}\"", HttpPort);
+                        tlsServer = StartPython($"\"{script}\" {TlsPort} \"{FtpFolder}\" {User} {Password} tls", TlsPort);
+                        // The TLS server's certificate is self-signed.
+                        ServicePointManager.ServerCertificateValidationCallback = delegate { return true; };
                 }
 
                 public FtpLib NewFtpLib(string password = Password)
                 {
                         FtpLib ftp = new FtpLib();
                         ftp.Ftplib("127.0.0.1:" + FtpPort, User, password);
+                        return ftp;
+                }
+
+                public FtpLib NewTlsFtpLib()
+                {
+                        FtpLib ftp = new FtpLib();
+                        ftp.Ftplib("127.0.0.1:" + TlsPort, User, Password);
+                        ftp.EnableSSl = true;
                         return ftp;
                 }
 
@@ -79,6 +92,7 @@ namespace ZalbeMex.Tests
                 {
                         ftpServer.Kill();
                         httpServer.Kill();
+                        tlsServer.Kill();
                         Directory.Delete(FtpFolder, true);
                         Directory.Delete(HttpFolder, true);
                         Directory.Delete(LocalFolder, true);

@@ -307,9 +307,11 @@ namespace PostalMate_Extractor.ViewModels
                 // does not add a second one.
                 TaskService.Instance.RootFolder.RegisterTaskDefinition(taskName, task);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                // With no task nothing would run, so the program goes back to disabled.
+                DisableProgramAction();
+                StatusText = ex.Message;
             }
         }
 
@@ -407,7 +409,7 @@ namespace PostalMate_Extractor.ViewModels
                                         // come back as DBNull, which joins as an empty field: "A",
                                         // DBNull, 5 gives "A,,5".
                                         reader.GetValues(values);
-                                        streamWriter.WriteLine(string.Join(",", values));
+                                        streamWriter.WriteLine(string.Join(",", values.Select(CsvField)));
                                     }
                                     _csvPath = outputFile;
 
@@ -431,6 +433,15 @@ namespace PostalMate_Extractor.ViewModels
             catch (Exception)
             {
             }
+        }
+
+        /// <summary>
+        /// Quotes a field that holds a comma, a quote or a line break, doubling its quotes.
+        /// </summary>
+        private static string CsvField(object value)
+        {
+            string text = Convert.ToString(value);
+            return text.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0 ? text : "\"" + text.Replace("\"", "\"\"") + "\"";
         }
 
         /// <summary>
