@@ -30,7 +30,7 @@ namespace ZalbeMex.Tests
                 {
                         Assert.True(servers.NewFtpLib().TestFTPConnection());
                         Assert.False(servers.NewFtpLib("wrong").TestFTPConnection());
-                        Assert.True(servers.NewTlsFtpLib().TestFTPConnection());
+                        Assert.True(servers.NewFtpLib(tls: true).TestFTPConnection());
                 }
 
                 [Fact]
@@ -56,8 +56,8 @@ namespace ZalbeMex.Tests
                         Assert.Contains("listed.txt", ftp.GetFTPDirectoryDetails());
                         Assert.Contains("sub", ftp.GetFTPDirectoryDetails());
                         Assert.Contains("inner.txt", ftp.GetFTPDirectoryDetails("sub").Select(Path.GetFileName));
-                        Assert.Contains("listed.txt", servers.NewTlsFtpLib().GetFTPDirectoryDetails());
-                        Assert.Contains("inner.txt", servers.NewTlsFtpLib().GetFTPDirectoryDetails("sub").Select(Path.GetFileName));
+                        Assert.Contains("listed.txt", servers.NewFtpLib(tls: true).GetFTPDirectoryDetails());
+                        Assert.Contains("inner.txt", servers.NewFtpLib(tls: true).GetFTPDirectoryDetails("sub").Select(Path.GetFileName));
                 }
 
                 [Fact]

@@ -35,18 +35,11 @@ namespace ZalbeMex.Tests
                         ServicePointManager.ServerCertificateValidationCallback = delegate { return true; };
                 }
 
-                public FtpLib NewFtpLib(string password = Password)
+                public FtpLib NewFtpLib(string password = Password, bool tls = false)
                 {
                         FtpLib ftp = new FtpLib();
-                        ftp.Ftplib("127.0.0.1:" + FtpPort, User, password);
-                        return ftp;
-                }
-
-                public FtpLib NewTlsFtpLib()
-                {
-                        FtpLib ftp = new FtpLib();
-                        ftp.Ftplib("127.0.0.1:" + TlsPort, User, Password);
-                        ftp.EnableSSl = true;
+                        ftp.Ftplib("127.0.0.1:" + (tls ? TlsPort : FtpPort), User, password);
+                        ftp.EnableSSl = tls;
                         return ftp;
                 }
 
