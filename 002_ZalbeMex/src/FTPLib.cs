@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 namespace ZalbeMex
 {
         /// <summary>
-        /// This class ùsed to read from and write to FTP server.
+        /// This class is used to read from and write to FTP server.
         /// </summary>
         public class FtpLib
         {
@@ -135,13 +135,13 @@ namespace ZalbeMex
 
                         try
                         {
-                                FileInfo ffile = new FileInfo(FilePath);
+                                FileInfo LocalFile = new FileInfo(FilePath);
                                 if (FtpServer.ToUpper().IndexOf("FTP://") < 0)
                                 {
                                         FtpServer = "FTP://" + FtpServer;
                                 }
 
-                                FtpReq = (FtpWebRequest)FtpWebRequest.Create(FtpServer + "/" + ffile.Name);
+                                FtpReq = (FtpWebRequest)FtpWebRequest.Create(FtpServer + "/" + LocalFile.Name);
        
                                 // SSL is turned on only when EnableSSl is true. When it is false,
                                 // the request keeps the library default.
@@ -213,7 +213,7 @@ namespace ZalbeMex
                                 // Success only means the server accepted a directory listing.
                                 FtpWebResponse response = (FtpWebResponse)FtpReq.GetResponse();
 
-                                ResponseStream = (Stream)response.GetResponseStream();
+                                ResponseStream = response.GetResponseStream();
 
                                 ResponseStream.Close();
                                 
@@ -243,14 +243,10 @@ namespace ZalbeMex
                                 // throws and returns "", which the caller cannot tell apart from
                                 // an empty page.
                                 WebRequest w = (HttpWebRequest)WebRequest.Create(Url);
-                                WebResponse wr = (HttpWebResponse)w.GetResponse();
+                                WebResponse wr = w.GetResponse();
                                 StreamReader sr = new StreamReader(wr.GetResponseStream());
-                                str = "";
-
-                                str = sr.ReadToEnd().ToString();
+                                str = sr.ReadToEnd();
                                 sr.Close(); wr.Close();
-
-                                w = null; wr = null;
 
 
                                 return str;
@@ -430,12 +426,12 @@ namespace ZalbeMex
                 {
                         // Nothing in this method catches exceptions. The output file is created
                         // first and left open if the connection or the transfer throws.
-                        FileStream OutStrem = new FileStream(OutputFullName, FileMode.Create);
+                        FileStream OutStream = new FileStream(OutputFullName, FileMode.Create);
                         if (FtpServer.ToUpper().IndexOf("FTP://") < 0)
                         {
                                 FtpServer = "FTP://" + FtpServer;
                         }
-                        FtpReq = (FtpWebRequest)(WebRequest)WebRequest.Create(FtpServer + "/" + InputFile);
+                        FtpReq = (FtpWebRequest)WebRequest.Create(FtpServer + "/" + InputFile);
 
                         if(IsSecure) FtpReq.EnableSsl = true;
                         FtpReq.Method = WebRequestMethods.Ftp.DownloadFile;
@@ -443,22 +439,19 @@ namespace ZalbeMex
                         FtpReq.Credentials = new NetworkCredential(FtpUser, FtpPwd);
                         FtpWebResponse FTPResponse = (FtpWebResponse)FtpReq.GetResponse();
                         Stream FTPStream = FTPResponse.GetResponseStream();
-                        // cl is read but never used. The loop runs until the stream returns zero
-                        // bytes.
-                        long cl = FTPResponse.ContentLength;
                         int bufferSize = 2048;
                         int readCount;
                         byte[] buffer = new byte[bufferSize];
                         readCount = FTPStream.Read(buffer, 0, bufferSize);
                         while (readCount > 0)
                         {
-                                OutStrem.Write(buffer, 0, readCount);
+                                OutStream.Write(buffer, 0, readCount);
                                 readCount = FTPStream.Read(buffer, 0, bufferSize);
                         }
 
 
                         FTPStream.Close();
-                        OutStrem.Close();
+                        OutStream.Close();
                         FTPResponse.Close();
                 }
 
@@ -470,7 +463,7 @@ namespace ZalbeMex
                 /// <param name="OutputFullName">local path and file name</param>
                 public void AsyncDownloadFile(string InputFile, string OutputFullName)
                 {
-                        FileStream OutStrem = null;
+                        FileStream OutStream = null;
                         FtpWebResponse FTPResponse = null;
                         try
                         {
@@ -478,14 +471,14 @@ namespace ZalbeMex
                                 // The local file is created or truncated before any connection is
                                 // made. If the connection then fails, an empty or partial file is
                                 // left behind; the catch closes it.
-                                OutStrem = new FileStream(OutputFullName, FileMode.Create);
+                                OutStream = new FileStream(OutputFullName, FileMode.Create);
                                 //ftp://<HOST>:<PORT>
                                 //host e.g. ftp://ftp.microsoft.com
                                 if (FtpServer.ToUpper().IndexOf("FTP://") < 0)
                                 {
                                         FtpServer = "FTP://" + FtpServer;
                                 }
-                                FtpReq = (FtpWebRequest)(WebRequest)WebRequest.Create(FtpServer + "/" + InputFile);
+                                FtpReq = (FtpWebRequest)WebRequest.Create(FtpServer + "/" + InputFile);
                                 if (IsSecure) FtpReq.EnableSsl = true;
                                 FtpReq.Method = WebRequestMethods.Ftp.DownloadFile;
 
@@ -497,7 +490,6 @@ namespace ZalbeMex
                                 int bufferSize = 2048;
                                 int readCount;
                                 byte[] buffer = new byte[bufferSize];
-                                Int64 bytesReceived = 0;
                                 readCount = FTPStream.Read(buffer, 0, bufferSize);
                                 // The size comes from a second SIZE request made while this
                                 // download is still open. If that request fails, GetFileSize
@@ -505,7 +497,6 @@ namespace ZalbeMex
                                 Int64 fsize = GetFileSize(InputFile);
                                 // An event with no subscriber is skipped.
                                 FileSizeReceived?.Invoke(this, new EventArgs(), fsize);
-                                bytesReceived = readCount;
                                 // Each chunk's length is passed to BytesTransmitted, not the
                                 // running total, so subscribers must add the values up themselves.
                                 // The loop exits on a read of zero, so that final zero is never
@@ -513,20 +504,19 @@ namespace ZalbeMex
                                 while (readCount > 0)
                                 {
                                         BytesTransmitted?.Invoke(this, new EventArgs(), readCount);
-                                        OutStrem.Write(buffer, 0, readCount);
+                                        OutStream.Write(buffer, 0, readCount);
                                         readCount = FTPStream.Read(buffer, 0, bufferSize);
-                                        bytesReceived += readCount;
                                 }
 
 
                                 FTPStream.Close();
-                                OutStrem.Close();
+                                OutStream.Close();
                                 FTPResponse.Close();
                                 FileDownloaded?.Invoke(this, new EventArgs(), true);
                         }
                         catch 
                         {
-                                if (OutStrem != null) OutStrem.Close();
+                                if (OutStream != null) OutStream.Close();
                                 if (FTPResponse != null) FTPResponse.Close();
                                 FileDownloaded?.Invoke(this, new EventArgs(), false);
                         }
@@ -545,7 +535,7 @@ namespace ZalbeMex
                                 {
                                         FtpServer = "FTP://" + FtpServer;
                                 }
-                                FtpReq = (FtpWebRequest)(WebRequest)WebRequest.Create(FtpServer + "/" + InputFile);
+                                FtpReq = (FtpWebRequest)WebRequest.Create(FtpServer + "/" + InputFile);
                                 if (IsSecure) FtpReq.EnableSsl = true;
                                 FtpReq.Method = WebRequestMethods.Ftp.GetFileSize;
 
