@@ -46,7 +46,7 @@ namespace PostalMate_Extractor.ViewModels
         {
             try
             {
-                var config = Config.GetInstance();
+                Config.GetInstance();
                 FromDate = DateTime.Now;
                 ToDate = DateTime.Now;
 
@@ -107,7 +107,7 @@ namespace PostalMate_Extractor.ViewModels
                         WorkingDirectory = AutoUpdate.APP_Path,
                         FileName = @"SMAutoUpdate.exe"
                     };
-                    var process = Process.Start(startInfo);
+                    Process.Start(startInfo);
                     // Shutdown follows Start at once, so this instance exits while the updater
                     // keeps running.
                     Application.Current.Shutdown();
@@ -115,7 +115,7 @@ namespace PostalMate_Extractor.ViewModels
             }
             catch (Exception ex)
             {
-                Log l = new Log(ex.Message);
+                new Log(ex.Message);
             }
         }
 
@@ -165,7 +165,7 @@ namespace PostalMate_Extractor.ViewModels
 
                 // This sets SourcePath only if a .FDB file is found. Otherwise the value it held
                 // before is what gets saved.
-                walkDirectoryTree(new DirectoryInfo(@"C:\ProgramData\PC Synergy\PostalMate\DB\"));
+                FindDatabaseFile(new DirectoryInfo(@"C:\ProgramData\PC Synergy\PostalMate\DB\"));
 
                 /* Set Configs */
                 WriteToConfig(SourcePath, TargetPath, LogPath);
@@ -183,7 +183,7 @@ namespace PostalMate_Extractor.ViewModels
         /// Looks only in the given folder, not in subfolders. It leaves SourcePath unchanged when
         /// nothing is found.
         /// </summary>
-        public void walkDirectoryTree(System.IO.DirectoryInfo root)
+        public void FindDatabaseFile(System.IO.DirectoryInfo root)
         {
             //same extension, GetFiles accept single filter, so the filter include both lower and UPPERCASE
             System.IO.FileInfo[] files = null;
@@ -207,7 +207,6 @@ namespace PostalMate_Extractor.ViewModels
                 // order.
                 for (int i = 0; i < files.Length; i++)
                 {
-                    var fileName = files[i].FullName;
                     SourcePath = files[i].FullName;
                 }
             }
@@ -278,7 +277,7 @@ namespace PostalMate_Extractor.ViewModels
                 // Must match the name used in DeleteScheduleTask, or Disable cannot remove the
                 // task.
                 string taskName = "Run SMxPME Once A Day";
-                string daskDesc = "Will Run TalnoTec Postal Mate Extractor Once at EOD everyday.";
+                string taskDescription = "Will Run TalnoTec Postal Mate Extractor Once at EOD everyday.";
                 string author = WindowsIdentity.GetCurrent().Name;
 
                 // Runs daily at 20:00 local time. If Enable is clicked after 20:00, the first run
@@ -291,7 +290,7 @@ namespace PostalMate_Extractor.ViewModels
 
                 TaskDefinition task = TaskService.Instance.NewTask();
                 task.RegistrationInfo.Author = "TalnoTec";
-                task.RegistrationInfo.Description = "Will Run TalnoTec Postal Mate Extractor Once at EOD everyday.";
+                task.RegistrationInfo.Description = taskDescription;
                 // The task runs as the user who enabled it, with highest privileges, and wakes the
                 // machine from sleep when it is due.
                 task.Principal.UserId = author;
@@ -353,21 +352,15 @@ namespace PostalMate_Extractor.ViewModels
         {
             try
             {
-                DateTime fromDT = new DateTime();
-                DateTime toDT = new DateTime();
+                DateTime now = DateTime.Now;
+                // oneYearAgo.Date is the query's lower bound. A run on 29 February gives a cutoff
+                // of midnight on 28 February the year before, because AddMonths clamps the day.
+                DateTime oneYearAgo = now.AddMonths(-12);
 
-                fromDT = DateTime.Now;
-                // fromDT is now and toDT is twelve months earlier; toDT.Date is the query's lower
-                // bound. A run on 29 February gives a cutoff of midnight on 28 February the year
-                // before, because AddMonths clamps the day.
-                toDT = fromDT.AddMonths(-12);
-
-                string fromDate = _fromDate.ToString("d");
-                string toDate = _toDate.ToString("d");
                 // The month name follows the current culture. The GUID keeps two runs on the same
                 // day from overwriting each other.
-                string _ctd = fromDT.ToString("MMMM_dd_yyyy");
-                string outputFile = $@"{destPath}\PME_Data_{_ctd}_{Guid.NewGuid()}.csv";
+                string runDate = now.ToString("MMMM_dd_yyyy");
+                string outputFile = $@"{destPath}\PME_Data_{runDate}_{Guid.NewGuid()}.csv";
                 // Cleared before the export and set only after the last row is written, so a
                 // failed export leaves it empty for the upload.
                 _csvPath = "";
@@ -386,7 +379,7 @@ namespace PostalMate_Extractor.ViewModels
                         {
                             using (FirebirdSql.Data.FirebirdClient.FbCommand command = new FirebirdSql.Data.FirebirdClient.FbCommand(SQL, connection, transaction))
                             {
-                                command.Parameters.AddWithValue("@FromExp", toDT.Date);
+                                command.Parameters.AddWithValue("@FromExp", oneYearAgo.Date);
                                 using (FirebirdSql.Data.FirebirdClient.FbDataReader reader = command.ExecuteReader())
                                 {
                                     // false overwrites any existing file. Encoding.UTF8 writes a
@@ -451,10 +444,8 @@ namespace PostalMate_Extractor.ViewModels
         private async void TalnoTecCSVToFTP()
         {
            
-            string name = "<FTP_USER>";
+            string userName = "<FTP_USER>";
             string password = "<FTP_PASSWORD>";
-            string destinationPath = _csvPath;
-            string fileName = Path.GetFileName(destinationPath);
 
             //WinSCP.exe code generation:
             try
@@ -464,7 +455,7 @@ namespace PostalMate_Extractor.ViewModels
                 {
                     Protocol = Protocol.Ftp,
                     HostName = "ftp.upload-host.example",
-                    UserName = name,
+                    UserName = userName,
                     Password = password,
                     FtpSecure = FtpSecure.Implicit,
                     TlsHostCertificateFingerprint = "34:8f:52:bf:b3:29:ce:a1:20:bc:b9:46:e4:d8:fc:7a:df:7e:f4:b3:43:bf:83:f9:47:40:80:7a:37:87:ef:a4"
@@ -482,7 +473,7 @@ namespace PostalMate_Extractor.ViewModels
 
                     // true deletes the local CSV once it is uploaded, and Check throws if any file
                     // failed. The trailing slash keeps the local file name on the server.
-                    session.PutFiles(destinationPath, $"/{"PackageHub"}/", true, transferOptions).Check();
+                    session.PutFiles(_csvPath, "/PackageHub/", true, transferOptions).Check();
                     session.Close();
 
                     return;
