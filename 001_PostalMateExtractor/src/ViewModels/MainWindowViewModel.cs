@@ -428,13 +428,15 @@ namespace PostalMate_Extractor.ViewModels
             }
         }
 
+        private static readonly char[] CsvSpecialChars = { ',', '"', '\r', '\n' };
+
         /// <summary>
         /// Quotes a field that holds a comma, a quote or a line break, doubling its quotes.
         /// </summary>
         private static string CsvField(object value)
         {
             string text = Convert.ToString(value);
-            return text.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0 ? text : "\"" + text.Replace("\"", "\"\"") + "\"";
+            return text.IndexOfAny(CsvSpecialChars) < 0 ? text : "\"" + text.Replace("\"", "\"\"") + "\"";
         }
 
         /// <summary>
